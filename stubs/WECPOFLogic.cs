@@ -37,7 +37,8 @@ namespace WECPOFLogic
             Content = panel;
         }
 
-        /// <summary>Opens a tab for the class of each main-menu item clicked.</summary>
+        /// <summary>Opens a tab for the class of each main-menu item clicked; the items that
+        /// menuHandling put into MainMenu carry all it needs.</summary>
         public void InstallMenuHandling(MenuHandling menuHandling)
         {
             MainMenu.AddHandler(MenuItem.ClickEvent, new RoutedEventHandler((sender, e) =>
