@@ -154,6 +154,12 @@ namespace BrowserAppAppCompleteGenericX
                 StringBuilder errors = new StringBuilder();
                 bool error = false;
                 _rmes = RunningModelEcoSpaceBase.PrototypeRunGetNewRunningModelEcoSpace_Typed(app.GetCurrentCheckSumstring(), mlypl, Common.DirectoryForTempAss(), errors, ref error, dbid);
+                // A space that could not be built shows the errors it collected and is not run.
+                if (error)
+                {
+                    MessageBox.Show(errors.ToString());
+                    return;
+                }
 
                 _rmes.Active = true;
                 _rmes.Init();
