@@ -150,10 +150,10 @@ namespace BrowserAppAppCompleteGenericX
                 && app.CurrentVersion.State == ACApplicationVersion.Eco_StateMachineConsts.DatabaseUpdated.Name
                 )
             {
-                var mlypl = EcoSpaceGenericx.RunningModelEcoSpaceBase.GetModelLayerForACApplicationVersion(app.CurrentVersion.ModlrFile, Common.DirectoryForTempAss());
+                var modelLayer = EcoSpaceGenericx.RunningModelEcoSpaceBase.GetModelLayerForACApplicationVersion(app.CurrentVersion.ModlrFile, Common.DirectoryForTempAss());
                 StringBuilder errors = new StringBuilder();
                 bool error = false;
-                _rmes = RunningModelEcoSpaceBase.PrototypeRunGetNewRunningModelEcoSpace_Typed(app.GetCurrentCheckSumstring(), mlypl, Common.DirectoryForTempAss(), errors, ref error, dbid);
+                _rmes = RunningModelEcoSpaceBase.PrototypeRunGetNewRunningModelEcoSpace_Typed(app.GetCurrentCheckSumstring(), modelLayer, Common.DirectoryForTempAss(), errors, ref error, dbid);
                 // A space that could not be built shows the errors it collected and is not run.
                 if (error)
                 {
