@@ -34,14 +34,14 @@ namespace BrowserAppAppCompleteGenericX
             {
                 MessageBox.Show(e.Message);
             }
-            this.Loaded += this.MainWindow_Loaded;
+            this.Loaded += this.Page1_Loaded;
         }
 
         /// <summary>
         /// Runs after the page is loaded rather than in the constructor, so the admin EcoSpace, the
         /// timer and the start argument are ready before the user logs on.
         /// </summary>
-        void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        void Page1_Loaded(object sender, RoutedEventArgs e)
         {
             WPFDequeuer.Active = true;
             _ecoSpace = AppCompleteAdminEcoSpace.Borrow();
