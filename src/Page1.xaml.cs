@@ -58,7 +58,7 @@ namespace BrowserAppAppCompleteGenericX
             // treated as not deployed, so the command line is used instead.
             try
             {
-                networkDeployed = System.Deployment.Application.ApplicationDeployment.IsNetworkDeployed;
+                networkDeployed = ApplicationDeployment.IsNetworkDeployed;
             }
             catch
             {
@@ -150,7 +150,7 @@ namespace BrowserAppAppCompleteGenericX
                 && app.CurrentVersion.State == ACApplicationVersion.Eco_StateMachineConsts.DatabaseUpdated.Name
                 )
             {
-                var modelLayer = EcoSpaceGenericx.RunningModelEcoSpaceBase.GetModelLayerForACApplicationVersion(app.CurrentVersion.ModlrFile, Common.DirectoryForTempAss());
+                var modelLayer = RunningModelEcoSpaceBase.GetModelLayerForACApplicationVersion(app.CurrentVersion.ModlrFile, Common.DirectoryForTempAss());
                 StringBuilder errors = new StringBuilder();
                 bool error = false;
                 _rmes = RunningModelEcoSpaceBase.PrototypeRunGetNewRunningModelEcoSpace_Typed(app.GetCurrentCheckSumstring(), modelLayer, Common.DirectoryForTempAss(), errors, ref error, dbid);
